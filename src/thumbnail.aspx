@@ -1,0 +1,1 @@
+<%@ Page language="c#" Codebehind="thumbnail.aspx.cs" AutoEventWireup="false" Inherits="PhotoRoom.thumbnail" %>
