@@ -65,6 +65,9 @@ namespace PhotoRoom
 			Bitmap	image			= LoadBitmap(filename);
 			ImageFormat imageFormat	= image.RawFormat;
 
+			// flip the bitmap loaded from the file, libgdiplus leaves a drawn one unflipped
+			FlipImage(image);
+
 			if (image.PhysicalDimension.Width < maxDimension && 
 				image.PhysicalDimension.Height < maxDimension &&
 				zoomIndex == 0)
@@ -92,8 +95,6 @@ namespace PhotoRoom
 			}
 
 			ToggleColorIndex(image);
-
-			FlipImage(image);
 
 			if (_showLogo)
 			{
@@ -178,7 +179,11 @@ namespace PhotoRoom
 
 			Bitmap	canvas				= new Bitmap(image);
 
-			canvas.SetResolution(image.HorizontalResolution, image.VerticalResolution);
+			// libgdiplus reports 0 dpi for a drawn bitmap
+			if (image.HorizontalResolution > 0 && image.VerticalResolution > 0)
+			{
+				canvas.SetResolution(image.HorizontalResolution, image.VerticalResolution);
+			}
 
 			Drawing.Graphics graphic	= Drawing.Graphics.FromImage(canvas);
 

@@ -46,5 +46,54 @@ namespace PhotoRoom.Tests
 			Bitmap picture = Picture("cmd=2&a=0&i=0");
 			Assert.True(System.Math.Max(picture.Width, picture.Height) <= 120);
 		}
+
+		[Fact]
+		public void SizeFollowsCommandAndZoom()
+		{
+			Dictionary<string, Size> slideshow = new Dictionary<string, Size> {
+				{"wide.jpg", new Size(200, 150)}, {"tall.jpg", new Size(120, 200)}, {"small.jpg", new Size(100, 80)}};
+			Dictionary<string, Size> zoomed = new Dictionary<string, Size> {
+				{"wide.jpg", new Size(800, 600)}, {"tall.jpg", new Size(480, 800)}, {"small.jpg", new Size(800, 640)}};
+			for (int i = 0; i < 3; i++)
+			{
+				string fileName;
+				Size size = Picture("cmd=1&a=0&i=" + i, out fileName).Size;
+				Assert.Equal(slideshow[fileName], size);
+				size = Picture("cmd=3&z=2&a=0&i=" + i, out fileName).Size;
+				Assert.Equal(zoomed[fileName], size);
+			}
+		}
+
+		[Fact]
+		public void GreyscaleGivesGreyPixels()
+		{
+			Bitmap picture = Picture("cmd=3&c=1&a=0&i=0");
+			foreach (Color c in new Color[] {picture.GetPixel(picture.Width / 4, picture.Height / 4), picture.GetPixel(picture.Width / 4, picture.Height * 3 / 4)})
+			{
+				Assert.InRange(c.R - c.G, -8, 8);
+				Assert.InRange(c.G - c.B, -8, 8);
+			}
+		}
+
+		[Fact]
+		public void FlipsMirrorTheResizedPicture()
+		{
+			Bitmap picture = Picture("cmd=2&z=1&x=1&a=0&i=0");
+			Assert.True(IsYellow(picture.GetPixel(picture.Width * 3 / 4, picture.Height / 4)));
+			Assert.False(IsYellow(picture.GetPixel(picture.Width / 4, picture.Height / 4)));
+			picture = Picture("cmd=2&z=1&y=1&a=0&i=0");
+			Assert.True(IsYellow(picture.GetPixel(picture.Width / 4, picture.Height * 3 / 4)));
+			Assert.False(IsYellow(picture.GetPixel(picture.Width / 4, picture.Height / 4)));
+		}
+
+		[Fact]
+		public void WatermarkOnlyOnTheKindsLogoFlagNames()
+		{
+			// logo_flag is Image|Slideshow: the faint red logo sits in the blue top-right corner
+			Bitmap slideshow = Picture("cmd=1&a=0&i=0");
+			Assert.True(slideshow.GetPixel(slideshow.Width - 14, 14).R > 40);
+			Bitmap thumbnail = Picture("cmd=2&a=0&i=0");
+			Assert.True(thumbnail.GetPixel(thumbnail.Width - 14, 14).R < 30);
+		}
 	}
 }
