@@ -22,7 +22,7 @@ namespace PhotoRoom
 				{
 					numImages = Album.AlbumImages[AlbumIndex].Length;
 				}
-				return numImages / Config.Current.PageSize;
+				return (numImages - 1) / Config.Current.PageSize;
 			}
 		}
 		
