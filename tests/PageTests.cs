@@ -50,5 +50,21 @@ namespace PhotoRoom.Tests
 			Assert.Contains("<span id=\"albumName\">Beach (3)</span>", _site.Page("Default.aspx?a=99"));
 			Assert.Contains("<span id=\"albumName\">City (1)</span>", _site.Page("Default.aspx?a=1"));
 		}
+
+		[Fact]
+		public void SlideshowShowsPictureAndRefreshesToTheNext()
+		{
+			string page = _site.Page("slideshow.aspx?t=3&a=0&i=1");
+			Assert.Contains("<img src=\"thumbnail.aspx?cmd=1&a=0&i=1\">", page);
+			Assert.Contains("content=\"3; url=slideshow.aspx?t=3&a=0&i=2\"", page);
+		}
+
+		[Fact]
+		public void SlideshowStartsAgainPastTheLastPicture()
+		{
+			string page = _site.Page("slideshow.aspx?t=3&a=0&i=3");
+			Assert.Contains("<img src=\"thumbnail.aspx?cmd=1&a=0&i=0\">", page);
+			Assert.Contains("url=slideshow.aspx?t=3&a=0&i=1\"", page);
+		}
 	}
 }
