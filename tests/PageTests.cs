@@ -66,5 +66,20 @@ namespace PhotoRoom.Tests
 			Assert.Contains("<img src=\"thumbnail.aspx?cmd=1&a=0&i=0\">", page);
 			Assert.Contains("url=slideshow.aspx?t=3&a=0&i=1\"", page);
 		}
+
+		[Fact]
+		public void TricksPageShowsPictureAndTransformLinks()
+		{
+			string page = _site.Page("tricks.aspx?a=0&i=1&z=1&c=0&x=0&y=1");
+			Assert.Contains("<img src=\"thumbnail.aspx?cmd=3&a=0&i=1&z=1&c=0&x=0&y=1\">", page);
+			Assert.Contains("\"tricks.aspx?a=0&i=2&z=1&c=0&x=0&y=1\"", page);
+			Assert.Contains("\"tricks.aspx?a=0&i=1&z=2&c=0&x=0&y=1\"", page);
+			Assert.Contains("\"tricks.aspx?a=0&i=1&z=0&c=0&x=0&y=1\"", page);
+			Assert.Contains("\"tricks.aspx?a=0&i=1&z=1&c=1&x=0&y=1\"", page);
+			Assert.Contains("\"tricks.aspx?a=0&i=1&z=1&c=0&x=1&y=1\"", page);
+			Assert.Contains("\"tricks.aspx?a=0&i=1&z=1&c=0&x=0&y=0\"", page);
+			// mirroring works in an album of one picture too
+			Assert.Contains("&x=1&y=0\">", _site.Page("tricks.aspx?a=1&i=0&x=1"));
+		}
 	}
 }

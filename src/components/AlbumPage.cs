@@ -146,7 +146,7 @@ namespace PhotoRoom.components
 			{
 				_xIndex = int.Parse(Request.QueryString["x"]);
 				
-				if (_xIndex < 0 || (_xIndex > _album.AlbumImages[_albumIndex].GetUpperBound(0))) 
+				if (_xIndex < 0 || _xIndex > 1) 
 				{					
 					_xIndex = 0;
 				}
@@ -156,7 +156,7 @@ namespace PhotoRoom.components
 			{
 				_yIndex = int.Parse(Request.QueryString["y"]);
 				
-				if (_yIndex < 0 || (_yIndex > _album.AlbumImages[_albumIndex].GetUpperBound(0))) 
+				if (_yIndex < 0 || _yIndex > 1) 
 				{					
 					_yIndex = 0;
 				}
