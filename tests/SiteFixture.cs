@@ -42,7 +42,8 @@ namespace PhotoRoom.Tests
 			string config = Path.Combine(_site, "Web.config");
 			File.WriteAllText(config, File.ReadAllText(config)
 				.Replace("\"page_size\" value=\"12\"", "\"page_size\" value=\"2\"")
-				.Replace("\"image_columns\" value=\"4\"", "\"image_columns\" value=\"2\""));
+				.Replace("\"image_columns\" value=\"4\"", "\"image_columns\" value=\"2\"")
+				.Replace("\"logo_flag\" value=\"Image|Slideshow\"", "\"logo_flag\" value=\"Slideshow\""));
 
 			Draw("1_Beach", "wide.jpg", 640, 480);
 			Draw("1_Beach", "tall.jpg", 300, 500);

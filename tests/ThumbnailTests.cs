@@ -89,7 +89,7 @@ namespace PhotoRoom.Tests
 		[Fact]
 		public void WatermarkOnlyOnTheKindsLogoFlagNames()
 		{
-			// logo_flag is Image|Slideshow: the faint red logo sits in the blue top-right corner
+			// the fixture's logo_flag is Slideshow alone: the faint red logo sits in the blue top-right corner
 			Bitmap slideshow = Picture("cmd=1&a=0&i=0");
 			Assert.True(slideshow.GetPixel(slideshow.Width - 14, 14).R > 40);
 			Bitmap thumbnail = Picture("cmd=2&a=0&i=0");

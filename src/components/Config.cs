@@ -184,7 +184,7 @@ namespace PhotoRoom.components
 
 			// parse the logo flag
 			this._watermarkFlag = LogoFlag.NoLogo;
-			if(args["logo_flag"].IndexOf('|') > 0)
+			if(args["logo_flag"].Length > 0)
 			{
 				string[] logoSettings = args["logo_flag"].Split('|');
 				for (int i=0; i<logoSettings.Length; i++)
