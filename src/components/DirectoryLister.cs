@@ -30,7 +30,7 @@ namespace PhotoRoom.components
 
 		public string[]	ListDirectories(string directory) 
 		{
-			string	toBeExcluded = Config.Current.ExcludeDirectories.ToUpper();
+			string	toBeExcluded = "|" + Config.Current.ExcludeDirectories.ToUpper();
 			if ( !toBeExcluded.EndsWith("|") ) 
 			{
 				toBeExcluded += "|";
@@ -42,7 +42,7 @@ namespace PhotoRoom.components
 
 			foreach( DirectoryInfo diSub in di.GetDirectories() ) 
 			{
-				if ( -1 == toBeExcluded.IndexOf(diSub.Name.ToUpper()+"|") )
+				if ( -1 == toBeExcluded.IndexOf("|"+diSub.Name.ToUpper()+"|") )
 				{
 					directories.Add(diSub.Name);
 				}
