@@ -94,6 +94,14 @@ namespace PhotoRoom
 				image = new Bitmap(image, newSize);
 			}
 
+			// SetPixel takes no indexed bitmap, such as a GIF's: grey a full colour copy
+			if (colorIndex == 1 && (image.PixelFormat & PixelFormat.Indexed) == PixelFormat.Indexed)
+			{
+				Bitmap copy = new Bitmap(image);
+				image.Dispose();
+				image = copy;
+			}
+
 			ToggleColorIndex(image);
 
 			if (_showLogo)

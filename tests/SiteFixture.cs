@@ -49,6 +49,7 @@ namespace PhotoRoom.Tests
 			Draw("1_Beach", "tall.jpg", 300, 500);
 			Draw("1_Beach", "small.jpg", 100, 80);
 			Draw("2_City", "one.jpg", 400, 300);
+			Draw("3_Icons", "icon.gif", 60, 40);
 
 			TcpListener listener = new TcpListener(System.Net.IPAddress.Loopback, 0);
 			listener.Start();
@@ -84,7 +85,7 @@ namespace PhotoRoom.Tests
 					g.Clear(Color.Blue);
 					g.FillRectangle(Brushes.Yellow, 0, 0, width / 2, height / 2);
 				}
-				bitmap.Save(Path.Combine(_site, album, name), ImageFormat.Jpeg);
+				bitmap.Save(Path.Combine(_site, album, name), name.EndsWith(".gif") ? ImageFormat.Gif : ImageFormat.Jpeg);
 			}
 		}
 

@@ -23,7 +23,7 @@ namespace PhotoRoom.Tests
 			HttpResponseMessage response = _site.Client.GetAsync("thumbnail.aspx?" + query).Result;
 			Assert.Equal(200, (int) response.StatusCode);
 			Assert.Equal("image/jpeg", response.Content.Headers.ContentType.MediaType);
-			fileName = string.Join("", response.Content.Headers.GetValues("Content-Disposition")).Replace("filename=", "");
+			fileName = string.Join("", response.Content.Headers.GetValues("Content-Disposition")).Replace("filename=", "").Trim('"');
 			Bitmap picture = new Bitmap(new MemoryStream(response.Content.ReadAsByteArrayAsync().Result));
 			Assert.Equal(ImageFormat.Jpeg.Guid, picture.RawFormat.Guid);
 			return picture;
@@ -73,6 +73,9 @@ namespace PhotoRoom.Tests
 				Assert.InRange(c.R - c.G, -8, 8);
 				Assert.InRange(c.G - c.B, -8, 8);
 			}
+			// a GIF loads as an indexed bitmap
+			HttpResponseMessage gif = _site.Client.GetAsync("thumbnail.aspx?cmd=3&c=1&a=2&i=0").Result;
+			Assert.Equal("image/gif", gif.Content.Headers.ContentType.MediaType);
 		}
 
 		[Fact]
