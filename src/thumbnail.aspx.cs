@@ -1,6 +1,7 @@
 namespace PhotoRoom
 {
 	using System;
+	using System.IO;
 	using System.Drawing;
 	using System.Drawing.Imaging;
 	using System.Web;
@@ -91,7 +92,9 @@ namespace PhotoRoom
 				{
 					newSize = new Drawing.Size(maxDimension, (int) (maxDimension / aspectRatio));
 				}
-				image = new Bitmap(image, newSize);
+				Bitmap resized = new Bitmap(image, newSize);
+				image.Dispose();
+				image = resized;
 			}
 
 			// SetPixel takes no indexed bitmap, such as a GIF's: grey a full colour copy
@@ -110,8 +113,12 @@ namespace PhotoRoom
 			}
 
 			Response.ContentType = GetContentType(imageFormat);
-			Response.AppendHeader("Content-Disposition", "filename=" + ExtractFilename(Album.AlbumImages[AlbumIndex][PictureIndex]));
-			image.Save(Response.OutputStream, imageFormat);
+			Response.AppendHeader("Content-Disposition", "filename=\"" + ExtractFilename(Album.AlbumImages[AlbumIndex][PictureIndex]) + "\"");
+
+			// GDI+ writes a PNG only to a stream it can seek
+			MemoryStream stream = new MemoryStream();
+			image.Save(stream, imageFormat);
+			stream.WriteTo(Response.OutputStream);
 
 			image.Dispose();
 		}
@@ -218,7 +225,11 @@ namespace PhotoRoom
 				new Rectangle(logoLoc ,logoTop ,logoWidth, logoHeight),
 				0, 0 , logoWidth, logoHeight,
 				GraphicsUnit.Pixel, logoAttr);
-		    
+
+			graphic.Dispose();
+			logoAttr.Dispose();
+			logo.Dispose();
+			image.Dispose();
 			image = canvas;
 		}
 
