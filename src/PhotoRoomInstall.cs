@@ -17,9 +17,9 @@ namespace PhotoRoom
 			InitializeComponent();
 		}
 
-		public override void Install(IDictionary stateServer)
+		public override void Install(IDictionary stateSaver)
 		{
-			base.Install(stateServer);
+			base.Install(stateSaver);
 
 			if(Context.Parameters["INSTALLOPTIONBUTTON"] == "1")
 			{
