@@ -177,11 +177,7 @@ namespace PhotoRoom
 
 		private Bitmap LoadBitmap(string filename)
 		{
-			Bitmap bitmap;
-
-			bitmap		= new Bitmap(filename);
-			
-			return bitmap;
+			return new Bitmap(filename);
 		}
 
 		private void DrawWatermark(ref Bitmap image)
